@@ -63,6 +63,9 @@ public class Item
 		_ItemID = id;
         _itemFX = itemFX;
 		_ItemSprite = itemSprite.gameObject;
+		Transform icon = itemSprite.Find("icon");
+		if (icon)
+			IconSprite = icon.gameObject;
 
 		_tweenScale = _ItemSprite.AddComponent<TweenScale>();
 		// The pop-in tween starts 10 units larger than the sprite's scale and shrinks to it over

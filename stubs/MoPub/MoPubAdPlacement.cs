@@ -1,0 +1,5 @@
+// Stand-in for the MoPub plugin's banner positions.
+public enum MoPubAdPlacement
+{
+	BottomCenter
+}
