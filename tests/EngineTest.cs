@@ -52,7 +52,6 @@ public abstract class EngineTest
 	{
 		Load("menu");
 		Tap("ButtonStart");
-		Host.Frame();
 		return Script<GameLogic>("GameLogic");
 	}
 
