@@ -20,6 +20,10 @@ public class GameTests : EngineTest
 	[Fact]
 	public void SceneOpensWithACategoryAGroupIconsAndDefaultItems()
 	{
+		Host.Levels["game"] = () => {
+			Scenes.Game();
+			Script<GameLogic>("GameLogic").ItemButtonPrefab.transform.position = new Vector3(100, 50, 0);
+		};
 		GameLogic game = Game();
 
 		Assert.Equal(new[] { 2, 12, 3 }, game.Categories.Select(category => category.IconButtons.Count()));
@@ -28,6 +32,9 @@ public class GameTests : EngineTest
 		Assert.True(game.IngameUI.activeSelf);
 		Assert.False(game.EndGameUI.activeSelf);
 		Assert.Equal(0, ShownIcons(game));
+		// Each icon sits on its button.
+		Assert.All(game.Categories.SelectMany(category => category.Items).Where(item => item.IconButton != null),
+			item => Assert.Equal(item.IconButton.transform.position, item.IconSprite.transform.position));
 	}
 
 	[Fact]

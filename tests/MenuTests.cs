@@ -38,8 +38,8 @@ public class MenuTests : EngineTest
 	{
 		Host.Levels["menu without ads"] = () => {
 			Scenes.Menu();
-			Object.Destroy(GameObject.Find("Chartboost"));
-			Object.Destroy(GameObject.Find("MoPubAndroidManager"));
+			GameObject.Find("Chartboost").SetActive(false);
+			GameObject.Find("MoPubAndroidManager").SetActive(false);
 		};
 		Load("menu without ads");
 

@@ -29,6 +29,9 @@ public class AudioManager : MonoBehaviour {
 	}
 	
 	void OnEnable() {
+		// A copy that destroyed itself in Awake takes no sources and no listeners.
+		if (_instance != this)
+			return;
 		//---------------- ADDING THE AUDIO SOURCES PROGRAMMATICALLLY -------//
 		gameObject.AddComponent<AudioSource>();
 		gameObject.AddComponent<AudioSource>();

@@ -89,7 +89,7 @@ public class Item
 	private void _SetIconSpriteOnButton()
 	{
 		_IconSprite.transform.parent = _IconButton.transform;
-		_IconSprite.transform.position = new Vector3(0,0,0);
+		_IconSprite.transform.localPosition = new Vector3(0,0,0);
 		_IconSprite.GetComponent<UISprite>().depth = _ICON_DEPTH;
 	}
 

@@ -20,6 +20,7 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
 		internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> Coroutines = new List<(MonoBehaviour, IEnumerator)>();
 		internal static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
+		internal static readonly List<Object> Doomed = new List<Object>();
 		internal static string PendingLevel;
 		internal static bool Loading;
 
@@ -61,6 +62,10 @@ namespace UnityEngine
 				Keys.Clear();
 				if (PendingLevel != null)
 					Load();
+				foreach (Object o in Doomed.ToList()) {
+					Doomed.Remove(o);
+					Object.DestroyNow(o);
+				}
 			} while (Coroutines.Count > 0 && !HasQuit);
 		}
 
@@ -73,7 +78,7 @@ namespace UnityEngine
 			PendingLevel = null;
 			foreach (Transform root in Roots.ToList())
 				if (!root.gameObject.kept)
-					Object.Destroy(root.gameObject);
+					Object.DestroyNow(root.gameObject);
 			Print("level: " + level);
 			Loading = true;
 			Levels[level]();
@@ -86,7 +91,8 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (Transform root in Roots.ToList())
-				Object.Destroy(root.gameObject);
+				Object.DestroyNow(root.gameObject);
+			Doomed.Clear();
 			Coroutines.Clear();
 			Log.Clear();
 			PendingLevel = null;

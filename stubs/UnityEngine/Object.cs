@@ -19,7 +19,10 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) { return a ? ReferenceEquals(a, b) : !b; }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		public static void Destroy(Object o)
+		/// <summary>As in Unity, the object lives on until the end of the frame.</summary>
+		public static void Destroy(Object o) { Host.Doomed.Add(o); }
+
+		internal static void DestroyNow(Object o)
 		{
 			if (!o)
 				return;
@@ -114,7 +117,7 @@ namespace UnityEngine
 			copy.activeSelf = parent != null && activeSelf;
 			copy.transform.parent = parent;
 			copy.transform.localScale = transform.localScale;
-			copy.transform.position = transform.position;
+			copy.transform.localPosition = transform.localPosition;
 			foreach (Component c in components.Skip(1))
 				copy.Attach(c.Clone());
 			foreach (Transform child in transform)
@@ -156,7 +159,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		private Transform _parent;
-		public Vector3 position;
+		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 
 		public Transform parent {
@@ -164,10 +167,18 @@ namespace UnityEngine
 			set {
 				if (value == _parent)
 					return;
+				Vector3 world = position;
 				(_parent?.children ?? Host.Roots).Remove(this);
 				_parent = value;
 				(_parent?.children ?? Host.Roots).Add(this);
+				position = world;
 			}
+		}
+
+		/// <summary>The world position: the parents' positions plus the local one; scale and rotation aside.</summary>
+		public Vector3 position {
+			get { return parent == null ? localPosition : parent.position + localPosition; }
+			set { localPosition = parent == null ? value : value - parent.position; }
 		}
 
 		public Transform Find(string name) { return children.FirstOrDefault(t => t.name == name); }
