@@ -204,7 +204,7 @@ namespace UnityEngine
 				awoken = true;
 				Call("Awake");
 			}
-			if (this && !isEnabled) {
+			if (!isEnabled) {
 				isEnabled = true;
 				Call("OnEnable");
 			}
