@@ -1,6 +1,4 @@
 using UnityEngine;
-using System.Security.Cryptography;
-using P31;
 
 /// <summary>
 /// Levels are ordered by their values, from SUPPRESS at zero up to ASSERT at six; reordering

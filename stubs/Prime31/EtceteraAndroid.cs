@@ -2,10 +2,6 @@
 // with their texts instead of shown.
 using UnityEngine;
 
-namespace P31
-{
-}
-
 public static class EtceteraAndroid
 {
 	public static void showAlert(string title, string message, string positiveButton)
