@@ -124,14 +124,14 @@ public class GameLogic : MonoBehaviour
 
 	public void createUI()
 	{
-		Utilities.InitializeButton(ButtonDone, base.gameObject, "onButtonDone", string.Empty);
-		Utilities.InitializeButton(ButtonBack, base.gameObject, "onButtonBack", string.Empty);
-		Utilities.InitializeButton(ButtonRestart, base.gameObject, "onButtonRestart", string.Empty);
-		Utilities.InitializeButton(ButtonShare, base.gameObject, "onButtonShare", string.Empty);
-		Utilities.InitializeButton(ButtonGame, base.gameObject, "onButtonGame", string.Empty);
-		Utilities.InitializeButton(ButtonScreenshot, base.gameObject, "onButtonScreenshot", string.Empty);
-		Utilities.InitializeButton(ButtonSoundIsOn, base.gameObject, "onButtonSoundIsOn", string.Empty);
-		Utilities.InitializeButton(ButtonSoundIsOff, base.gameObject, "onButtonSoundIsOff", string.Empty);
+		Utilities.InitializeButton(ButtonDone, gameObject, "onButtonDone", string.Empty);
+		Utilities.InitializeButton(ButtonBack, gameObject, "onButtonBack", string.Empty);
+		Utilities.InitializeButton(ButtonRestart, gameObject, "onButtonRestart", string.Empty);
+		Utilities.InitializeButton(ButtonShare, gameObject, "onButtonShare", string.Empty);
+		Utilities.InitializeButton(ButtonGame, gameObject, "onButtonGame", string.Empty);
+		Utilities.InitializeButton(ButtonScreenshot, gameObject, "onButtonScreenshot", string.Empty);
+		Utilities.InitializeButton(ButtonSoundIsOn, gameObject, "onButtonSoundIsOn", string.Empty);
+		Utilities.InitializeButton(ButtonSoundIsOff, gameObject, "onButtonSoundIsOff", string.Empty);
 		
         ButtonSoundIsOff.SetActive(false);
 
@@ -146,7 +146,7 @@ public class GameLogic : MonoBehaviour
 					item.IconButton = (GameObject)Instantiate (ItemButtonPrefab);
 
 					ButtonMessanger message = item.IconButton.AddComponent<ButtonMessanger>();
-					message.target = base.gameObject;
+					message.target = gameObject;
 					message.functionName = "setItem";
 					// The value is "categoryID_itemID", the format setItem and removeItem split on
 					// '_'; for example category 2, item 5 sends "2_5".
@@ -172,7 +172,7 @@ public class GameLogic : MonoBehaviour
 		int _id = 0;
 		foreach (var group in ItemGroups) {
 			Categories.Add(new Category(group.Items.transform, group.Depth, group.UserCanRemoveItems, _id,group.ItemFX));
-			Utilities.InitializeButton(group.CategoryButton, base.gameObject, "openNextItem", _id+string.Empty);
+			Utilities.InitializeButton(group.CategoryButton, gameObject, "openNextItem", _id+string.Empty);
 
 			_id++;
 		}
@@ -301,8 +301,8 @@ public class GameLogic : MonoBehaviour
 		int _itemID= 0;
         
 		Category _Cat = Categories.Find(cat => cat.CategoryID == _catID);
-		if (_Cat.Items.Exists(itm => itm.IsActive == true)) {
-			_itemID = _Cat.Items.Find(itm => itm.IsActive == true).ItemID;
+		if (_Cat.Items.Exists(itm => itm.IsActive)) {
+			_itemID = _Cat.Items.Find(itm => itm.IsActive).ItemID;
 			_itemID++;
 		}
 		
@@ -349,7 +349,7 @@ public class GameLogic : MonoBehaviour
 		Category _Cat = Categories.Find(cat => cat.CategoryID == _currentCategoryID);
 		// Last zero-based page index; 20 buttons at 9 per page give ceil(2.22)-1 = 2. With no
 		// buttons this is -1.
-		int _maxPage = (int)Math.Ceiling((double)_Cat.IconButtons.Count() / (double)IconsPerPage)-1;
+		int _maxPage = (int)Math.Ceiling((double)_Cat.IconButtons.Count() / IconsPerPage)-1;
 		
 		// Paging wraps in both directions: forward past the last page goes to 0, back from 0 goes
 		// to the last page.
