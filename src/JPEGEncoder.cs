@@ -65,10 +65,8 @@ internal class BitmapData
 /// </summary>
 internal struct BitString
 {
-	private int _lenVal;
-	private int _valVal;
-	public int len { get { return _lenVal; } set { _lenVal = value; } }
-	public int val { get { return _valVal; } set { _valVal = value; } }
+	public int len { get; set; }
+	public int val { get; set; }
 }
 
 /// <summary>
